@@ -171,7 +171,7 @@ namespace Fenriria.Shared.Core {
                 }
             }
             foreach(var match in System.Text.RegularExpressions.Regex.Matches(builder.ToString(),
-                @"\{(" + (!String.IsNullOrEmpty(prefix) ? prefix + "." : "") + @"\w+|(\w+\.\w+)+)\}")) {
+                @"\{(" + (!String.IsNullOrEmpty(prefix) ? prefix + "." : "") + @"(\w+|(\w+\.\w+)+))\}")) {
                 var prop = match.ToString().TrimStart('{').TrimEnd('}');
                 if(!String.IsNullOrEmpty(prefix)) prop = prop.Remove(0, prefix.Length + 1);
                 //create a holder of our replacement value
@@ -214,7 +214,7 @@ namespace Fenriria.Shared.Core {
             if(type == null || String.IsNullOrEmpty(propertyName)) return false;
             var objectNavigator = new ObjectNavigator(propertyName);
             if(objectNavigator.HasObjectNavigation) {
-                return HasProperty(type.GetPropertyValue(objectNavigator.PropertyName), objectNavigator.ObjectNavigation);
+                return HasProperty(type.GetProperty(objectNavigator.PropertyName)?.PropertyType, objectNavigator.ObjectNavigation);
             }
             //otherwise...check 1st level prop
             return (type.GetProperty(objectNavigator.PropertyName) != null);
@@ -231,7 +231,7 @@ namespace Fenriria.Shared.Core {
             if(obj == null || String.IsNullOrEmpty(propertyName)) return false;
             var objectNavigator = new ObjectNavigator(propertyName);
             if(objectNavigator.HasObjectNavigation) {
-                obj.GetPropertyValue(objectNavigator.PropertyName).SetPropertyValue(objectNavigator.ObjectNavigation, value);
+                return obj.GetPropertyValue(objectNavigator.PropertyName).SetPropertyValue(objectNavigator.ObjectNavigation, value);
             }
             else {
                 //assign value to our single level prop
