@@ -84,6 +84,7 @@ namespace Fenriria.Shared.Core.Tests {
             var p = Sample();
             Assert.Equal("5", p.GetPropertyValue<string>("Stock"));
             Assert.Equal(0, p.GetPropertyValue<int>("Missing"));
+            Assert.Equal(5, p.GetPropertyValue<int?>("Stock"));
             Assert.Null(p.GetPropertyValue("Brand.Missing"));
             Assert.Null(new Product { Brand = null }.GetPropertyValue("Brand.Name"));
             Assert.Equal("Zed", typeof(Cfg).GetStaticPropertyValue("Current.Name"));
@@ -151,6 +152,7 @@ namespace Fenriria.Shared.Core.Tests {
             Assert.False(p.SetPropertyValue("Stock", "abc"));
             Assert.False(p.SetPropertyValue("Brand.Count", "abc"));
             Assert.False(p.SetPropertyValue("", "x"));
+            Assert.False(p.SetPropertyValue("Missing", "x"));
             Assert.Equal(5, p.Stock);
         }
 
@@ -224,13 +226,16 @@ namespace Fenriria.Shared.Core.Tests {
 
             var serializer = new XmlSerializer(typeof(ObjectNavigator));
             var writer = new StringWriter();
-            serializer.Serialize(writer, new ObjectNavigator("Brand", "A.Name", "Name"));
+            serializer.Serialize(writer, new ObjectNavigator("A.B.C") { ObjectTypeName = "Brand", Identifier = "A.Name" });
             var element = XElement.Parse(writer.ToString());
             Assert.Equal("Brand", (string)element.Attribute("ObjectTypeName"));
             Assert.Equal("A.Name", (string)element.Attribute("Identifier"));
             var read = (ObjectNavigator)serializer.Deserialize(new StringReader(writer.ToString()));
             Assert.Equal("Brand", read.ObjectTypeName);
             Assert.Equal("A.Name", read.Identifier);
+            Assert.Equal("A", read.PropertyName);
+            Assert.Equal("B.C", read.ObjectNavigation);
+            Assert.True(read.HasObjectNavigation);
         }
     }
 }

@@ -82,6 +82,9 @@ namespace Fenriria.Shared.Core {
             get {
                 return propertyName;
             }
+            set {
+                propertyName = value;
+            }
         }
 
         /// <summary>
@@ -93,6 +96,9 @@ namespace Fenriria.Shared.Core {
             get {
                 return objectNavigation;
             }
+            set {
+                objectNavigation = value;
+            }
         }
 
         /// <summary>
@@ -103,6 +109,9 @@ namespace Fenriria.Shared.Core {
         public bool HasObjectNavigation {
             get {
                 return hasObjectNavigation;
+            }
+            set {
+                hasObjectNavigation = value;
             }
         }
 

@@ -236,6 +236,7 @@ namespace Fenriria.Shared.Core {
             else {
                 //assign value to our single level prop
                 PropertyInfo prop = obj.GetType().GetProperty(objectNavigator.PropertyName);
+                if(prop == null) return false;
                 try {
                     prop.SetValue(obj, value, null);
                 }
@@ -324,7 +325,7 @@ namespace Fenriria.Shared.Core {
         public static T GetPropertyValue<T>(this object obj, string propertyName) {
             object retval = obj.GetPropertyValue(propertyName);
             if(retval is IConvertible) {
-                return (T)Convert.ChangeType(retval, typeof(T), CultureInfo.CurrentCulture);
+                return (T)Convert.ChangeType(retval, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), CultureInfo.CurrentCulture);
             }
             if(retval == null) {
                 return default(T);
